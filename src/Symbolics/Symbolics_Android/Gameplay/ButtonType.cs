@@ -1,0 +1,9 @@
+namespace LanriZo
+{
+    public enum ButtonType
+    {
+        singleSprite,
+        multiSprite,
+        text
+    }
+}
