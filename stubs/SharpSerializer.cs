@@ -37,6 +37,7 @@ namespace Polenter.Serialization
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
                 return objectType.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .Select(p => p.DeclaringType.GetProperty(p.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                     .Where(p => p.GetGetMethod() != null && p.GetSetMethod(true) != null && p.GetIndexParameters().Length == 0)
                     .Cast<MemberInfo>().ToList();
             }
