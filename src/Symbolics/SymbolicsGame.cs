@@ -513,7 +513,7 @@ namespace Symbolics
 			else
 			{
 				int color = GameManager.RandomRange(0, colors);
-				int symbol = GameManager.RandomRange(0, symbols);
+				int symbol = GameManager.RandomRange(0, Math.Min(symbols, Resources.TileSymbols.Length - 1));
 
 				nextTile = new Tile(GameManager.CurrentScene, symbol, color);
 			}
@@ -524,8 +524,8 @@ namespace Symbolics
 
 		private Point GetCoordinatesForPoint(Vector2 point)
 		{
-			int column = (int) Math.Floor((point.X - boardX + pieceSize / 2f) / pieceSize);
-			int row = (int) Math.Floor((point.Y - boardY + pieceSize / 2f) / pieceSize);
+			int column = (int) Math.Floor((point.X - boardX + pieceSize / 2f) / (pieceSize * pieceOffset));
+			int row = (int) Math.Floor((point.Y - boardY + pieceSize / 2f) / (pieceSize * pieceOffset));
 
 			return new Point(column, row);
 		}

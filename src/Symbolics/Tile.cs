@@ -59,7 +59,7 @@ namespace Symbolics
 
 		public override void Draw(SpriteBatch spriteBatch)
 		{
-			if (!isActive)
+			if (!isActive || backRenderer == null)
 				return;
 
 			backRenderer.Draw(spriteBatch);
