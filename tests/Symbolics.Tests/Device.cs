@@ -156,6 +156,12 @@ namespace Symbolics.Tests
                 saved.difficulty = difficulty;
                 PlayerPrefs.SaveGame(saved, difficulty);
             }
+            Choose(difficulty);
+        }
+
+        // from the main menu: Play, then the difficulty
+        public static void Choose(int difficulty)
+        {
             Tap(480 * 0.5f, 800 - 96 * 2.75f);
             Tap(240, new[] { 144f, 312f, 480f }[difficulty]);
             Scene loading = GameManager.CurrentScene;
