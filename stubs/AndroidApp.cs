@@ -29,8 +29,6 @@ namespace Android.App
     {
         public Window Window { get; } = new Window();
         public IWindowManager WindowManager { get; } = new WindowManager();
-        public int ThemeId { get; private set; }
-        public View ContentView { get; private set; }
 
         public string PackageName
         {
@@ -64,14 +62,10 @@ namespace Android.App
 
         public void SetContentView(View view)
         {
-            ContentView = view;
             MouseTouch.Attach();
         }
 
-        public void SetTheme(int resId)
-        {
-            ThemeId = resId;
-        }
+        public void SetTheme(int resId) { }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnPause() { }

@@ -59,13 +59,9 @@ namespace Android.Views
 
     public class Window
     {
-        public WindowManagerFlags Flags { get; private set; }
         public View DecorView { get; } = new View();
 
-        public void AddFlags(WindowManagerFlags flags)
-        {
-            Flags |= flags;
-        }
+        public void AddFlags(WindowManagerFlags flags) { }
     }
 
     public interface IWindowManager
@@ -99,14 +95,9 @@ namespace Android.Widget
 
         public new class LayoutParams : ViewGroup.LayoutParams
         {
-            readonly List<LayoutRules> rules = new List<LayoutRules>();
-
             public LayoutParams(int width, int height) : base(width, height) { }
 
-            public void AddRule(LayoutRules verb)
-            {
-                rules.Add(verb);
-            }
+            public void AddRule(LayoutRules verb) { }
         }
     }
 }
