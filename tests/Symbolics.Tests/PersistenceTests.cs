@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using LanriZo;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
 
@@ -90,6 +91,10 @@ namespace Symbolics.Tests
             Device.Tap(240 + 800 / 8.25f * 0.485f, 800 - 800 / 8.25f * 3f);
             Assert.False(AudioManager.musicOn || AudioManager.audioOn);
             Assert.Equal(MediaState.Stopped, MediaPlayer.State);
+            // a disposed effect fails when played
+            var effect = new SoundEffect(new byte[4], 22050, AudioChannels.Mono);
+            effect.Dispose();
+            AudioManager.PlayAudio(effect);
 
             GameManager.CheckForOldPrefs();
             Assert.False(AudioManager.musicOn || AudioManager.audioOn);
@@ -100,6 +105,7 @@ namespace Symbolics.Tests
             AudioManager.SetAudio(true);
             GameManager.CheckForOldPrefs();
             Assert.True(AudioManager.musicOn && AudioManager.audioOn);
+            Assert.ThrowsAny<System.Exception>(() => AudioManager.PlayAudio(effect));
         }
 
         [Fact]
