@@ -26,8 +26,7 @@ namespace Symbolics.Tests
             Assert.Single(loading.gameObjects);
             Device.WaitFor(() => GameManager.CurrentScene != loading && GameManager.game != null);
 
-            GameManager.OnPause();
-            Assert.Equal(1, Device.Saved(1).difficulty);
+            Assert.Equal(1, Device.State(1).difficulty);
         }
 
         [Fact]
@@ -44,8 +43,7 @@ namespace Symbolics.Tests
             Device.Tap(480 * 0.9f, 800 * 0.07f);
             Assert.Equal(1, PlayerPrefs.GetInt("tutorialCompleted"));
             Device.WaitFor(() => GameManager.game != tutorial && GameManager.game != null);
-            GameManager.OnPause();
-            Assert.Equal(0, Device.Saved(0).difficulty);
+            Assert.Equal(0, Device.State(0).difficulty);
         }
 
         [Fact]
