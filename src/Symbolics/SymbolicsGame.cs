@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -894,6 +895,9 @@ namespace Symbolics
 
 			UpdateLevel();
 
+			if (GameManager.game != this)
+				return;
+
 			currentTile.Destroy();
 			currentTile = null;
 
@@ -937,6 +941,13 @@ namespace Symbolics
 
 		public void LoadSaved(SavedGame savedGame)
 		{
+			// saved while the next level was loading: the board laid for the new level stays
+			if (!savedGame.isFilled.Cast<bool>().Contains(false))
+			{
+				savedGame.tiles = boardTiles;
+				savedGame.isFilled = isFilled;
+			}
+
 			// load is filled & tiles
 			isFilled = savedGame.isFilled;
 			for (var i = 0; i < columns; i++)

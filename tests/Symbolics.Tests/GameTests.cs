@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Android.Gms.Ads;
 using LanriZo;
 using Microsoft.Xna.Framework;
@@ -99,6 +100,7 @@ namespace Symbolics.Tests
                     saved.isFilled[i, j] = true;
             for (int i = 1; i < 8; i++)
                 saved.tiles[i, 0] = Device.Of(3, 3);
+            var cleared = saved;
             PlayerPrefs.SetInt("easyLevel", -1);
             Device.Play(0, saved);
 
@@ -111,6 +113,20 @@ namespace Symbolics.Tests
             saved = Device.State(0);
             Assert.Equal(1, saved.level);
             Assert.False(saved.isFilled[4, 4]);
+
+            // Home while WELL DONE shows: the menu stays the menu, and the game comes back on the next level's board
+            PlayerPrefs.SetInt("easyLevel", -1);
+            Device.Play(0, cleared);
+            Device.Tap(Device.Cell(0, 0));
+            Device.Tap(29, 30);
+            Device.WaitFor(() => PlayerPrefs.GetInt("easyLevel") == 1);
+            Thread.Sleep(1000);
+            Assert.Empty(Device.Find<Tile>());
+            Device.Choose(0);
+            saved = Device.State(0);
+            Assert.Equal((1, 2 + 12 + 50), (saved.level, saved.score));
+            Assert.Single(saved.tiles.Cast<Tile>(), t => t.isBonus);
+            Assert.DoesNotContain(true, saved.isFilled.Cast<bool>());
         }
 
         [Fact]
