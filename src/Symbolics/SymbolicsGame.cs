@@ -634,6 +634,9 @@ namespace Symbolics
 				tutorialCurtainObject.SetAlpha(1f);
 			});
 
+			if (GameManager.game != this)
+				return;
+
 			switch (tutorialLevel)
 			{
 				case 0:

@@ -70,6 +70,14 @@ namespace Symbolics.Tests
             Device.WaitFor(() => Device.Find<MenuImage>().Length == 1);
             Assert.Null(GameManager.game);
             Assert.Equal(1, PlayerPrefs.GetInt("tutorialCompleted"));
+
+            // the x while a step fades out: the next step does not follow on the menu
+            Device.Tap(240, 656);
+            Device.WaitFor(() => Device.Texts().Contains("SAME COLOR") && Device.CurtainLifted());
+            Device.Tap(steps[0].Item2);
+            Device.Tap(480 * 0.9f, 800 * 0.07f);
+            System.Threading.Thread.Sleep(3000);
+            Assert.Single(Device.Find<MenuImage>());
         }
 
         [Fact]
