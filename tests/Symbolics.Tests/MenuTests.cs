@@ -27,6 +27,12 @@ namespace Symbolics.Tests
             Device.WaitFor(() => GameManager.CurrentScene != loading && GameManager.game != null);
 
             Assert.Equal(1, Device.State(1).difficulty);
+
+            // a text made with its colour and font is measured at the font's size until it is scaled
+            var textObject = new GameObject(new Scene());
+            var text = new TextRenderer("EASY", Microsoft.Xna.Framework.Color.White, Fonts.MainFont);
+            textObject.AddComponent(text);
+            Assert.Equal(Fonts.MainFont.MeasureString("EASY").X, text.GetWidth());
         }
 
         [Fact]

@@ -31,12 +31,14 @@ namespace LanriZo
             realColor = color;
             Color = color;
             Font = font;
+            Scale = 1.0f;
             RenderManager.SetChanged(true);
         }
 
         public void SetText(string text)
         {
             Text = text;
+            multilineText = null;
             RenderManager.SetChanged(true);
         }
 
