@@ -79,10 +79,10 @@ namespace Symbolics
 				//for devices with custom android versions below 17 API 
 				//like Amazon etc by exploiting the fact that the Display class in Android.Views is actually 
 				//java.lang.Class so we can use Class methods of its type through the hierarchy
-				var windowmanagertype = display.Class;
-				Java.Lang.Reflect.Method w = windowmanagertype.GetMethod("getRawHeight");
-				Screen.Width = (int)windowmanagertype.GetMethod("getRawWidth").Invoke(display);
-				Screen.Height = (int)w.Invoke(display);
+				var displayClass = display.Class;
+				Java.Lang.Reflect.Method rawHeightMethod = displayClass.GetMethod("getRawHeight");
+				Screen.Width = (int)displayClass.GetMethod("getRawWidth").Invoke(display);
+				Screen.Height = (int)rawHeightMethod.Invoke(display);
 			}
 		}
 		

@@ -23,12 +23,12 @@ namespace Symbolics
             bannerAd = new AdView(Activity1.Instance);
             bannerAd.AdSize = AdSize.SmartBanner;
 
-            RelativeLayout.LayoutParams tvLp = new RelativeLayout.LayoutParams(
+            RelativeLayout.LayoutParams bannerLayoutParams = new RelativeLayout.LayoutParams(
                         ViewGroup.LayoutParams.WrapContent,
                         ViewGroup.LayoutParams.WrapContent);
-            tvLp.AddRule(LayoutRules.AlignParentBottom);
-            tvLp.AddRule(LayoutRules.CenterHorizontal);
-            bannerAd.LayoutParameters = tvLp;
+            bannerLayoutParams.AddRule(LayoutRules.AlignParentBottom);
+            bannerLayoutParams.AddRule(LayoutRules.CenterHorizontal);
+            bannerAd.LayoutParameters = bannerLayoutParams;
 
             bannerAd.AdUnitId = bannerUnit;
 

@@ -22,15 +22,15 @@ namespace Symbolics
 
             Color textColor = new Color(61, 58, 89);
 
-            GameObject buttonText = new GameObject(GameManager.CurrentScene);
+            GameObject messageText = new GameObject(GameManager.CurrentScene);
             textRenderer = new TextRenderer("9999", textColor, Fonts.MainFont);
-            buttonText.AddComponent(textRenderer);
+            messageText.AddComponent(textRenderer);
             textRenderer.SetDynamicSize(Screen.Width * 0.09f);
             textRenderer.SetCenterAlignment();
             textRenderer.SetText(message);
             textRenderer.WrapText(Screen.Width * 0.3f);
-            buttonText.transform.MoveTo(dialog.transform.Position + new Vector2(0, Screen.Height * -0.02f));
-            buttonText.AttachToParent(dialog);
+            messageText.transform.MoveTo(dialog.transform.Position + new Vector2(0, Screen.Height * -0.02f));
+            messageText.AttachToParent(dialog);
 
             Button centerButton = new Button(GameManager.CurrentScene, Resources.DialogButton, buttonAction);
             centerButton.transform.SetScale(Screen.Width * 0.15f);
@@ -51,15 +51,15 @@ namespace Symbolics
 
             Color textColor = new Color(61, 58, 89);
 
-            GameObject buttonText = new GameObject(GameManager.CurrentScene);
+            GameObject messageText = new GameObject(GameManager.CurrentScene);
             textRenderer = new TextRenderer("9999", textColor, Fonts.MainFont);
-            buttonText.AddComponent(textRenderer);
+            messageText.AddComponent(textRenderer);
             textRenderer.SetDynamicSize(Screen.Width * 0.09f);
             textRenderer.SetCenterAlignment();
             textRenderer.SetText(message);
             textRenderer.WrapText(Screen.Width * 0.3f);
-            buttonText.transform.MoveTo(dialog.transform.Position + new Vector2(0, Screen.Height * -0.02f));
-            buttonText.AttachToParent(dialog);
+            messageText.transform.MoveTo(dialog.transform.Position + new Vector2(0, Screen.Height * -0.02f));
+            messageText.AttachToParent(dialog);
 
             Button leftButton = new Button(GameManager.CurrentScene, Resources.DialogButton, leftButtonAction);
             leftButton.transform.SetScale(Screen.Width * 0.15f);

@@ -116,7 +116,7 @@ namespace Symbolics
                 }
                 else
                 {
-                    SavedGame savedGame = PlayerPrefs.LoadSavedGames(0);
+                    SavedGame savedGame = PlayerPrefs.LoadSavedGame(0);
                     if (savedGame != null)
                     {
                         LoadSavedGame(savedGame);
@@ -140,7 +140,7 @@ namespace Symbolics
                 }
                 else
                 {
-                    SavedGame savedGame = PlayerPrefs.LoadSavedGames(1);
+                    SavedGame savedGame = PlayerPrefs.LoadSavedGame(1);
                     if (savedGame != null)
                     {
                         LoadSavedGame(savedGame);
@@ -165,7 +165,7 @@ namespace Symbolics
                 }
                 else
                 {
-                    SavedGame savedGame = PlayerPrefs.LoadSavedGames(2);
+                    SavedGame savedGame = PlayerPrefs.LoadSavedGame(2);
                     if (savedGame != null)
                     {
                         LoadSavedGame(savedGame);

@@ -87,12 +87,12 @@ namespace Symbolics
 		private bool isHighScore;
 		private bool isGameEnded;
 		private List<GameObject> tutorialDialogObjects;
-		private SpriteRenderer tutorialCurtainObject;
+		private SpriteRenderer curtainRenderer;
 		private Action tutorialEndAction;
 		private GameObject wellDoneObject;
 		private float garbageWarningLevel;
 		private bool garbageUp;
-		private SpriteRenderer garbageFrontObject;
+		private SpriteRenderer garbageFrontRenderer;
 		private GameObject garbageObject;
 		private SpriteRenderer garbageBackRenderer;
 
@@ -244,13 +244,13 @@ namespace Symbolics
 				garbageUp = !garbageUp;
 			}
 
-			if (garbageFrontObject == null)
+			if (garbageFrontRenderer == null)
 			{
-				garbageFrontObject = new SpriteRenderer(Resources.GlowTile, 0.35f);
-				garbageObject.AddComponent(garbageFrontObject);
+				garbageFrontRenderer = new SpriteRenderer(Resources.GlowTile, 0.35f);
+				garbageObject.AddComponent(garbageFrontRenderer);
 			}
 
-			garbageFrontObject.SetAlpha(garbageWarningLevel / 300f);
+			garbageFrontRenderer.SetAlpha(garbageWarningLevel / 300f);
 		}
 
 		public void OnRestartGame()
@@ -381,9 +381,9 @@ namespace Symbolics
 			int levelToShow = MathHelper.Clamp(garbageLevel, 0, 3);
 			garbage.SetSprite(Resources.Garbage[levelToShow]);
 
-			if (garbageLevel != 3 && garbageFrontObject != null)
+			if (garbageLevel != 3 && garbageFrontRenderer != null)
 			{
-				garbageFrontObject.SetAlpha(0f);
+				garbageFrontRenderer.SetAlpha(0f);
 			}
 		}
 
@@ -621,17 +621,17 @@ namespace Symbolics
 			{
 				float counter = 0;
 
-				tutorialCurtainObject.SetAlpha(0f);
+				curtainRenderer.SetAlpha(0f);
 
 				while (counter < 1f)
 				{
-					tutorialCurtainObject.SetAlpha(counter / 1f);
+					curtainRenderer.SetAlpha(counter / 1f);
 
 					await Task.Delay(10);
 					counter += 0.01f;
 				}
 
-				tutorialCurtainObject.SetAlpha(1f);
+				curtainRenderer.SetAlpha(1f);
 			});
 
 			if (GameManager.game != this)
@@ -661,16 +661,16 @@ namespace Symbolics
 
 			await Task.Run(async () =>
 			{
-				tutorialCurtainObject.SetAlpha(1f);
+				curtainRenderer.SetAlpha(1f);
 
 				for (float counter = 0; counter < 1f; counter += 0.01f)
 				{
-					tutorialCurtainObject.SetAlpha(1f - counter / 1f);
+					curtainRenderer.SetAlpha(1f - counter / 1f);
 
 					await Task.Delay(10);
 				}
 
-				tutorialCurtainObject.SetAlpha(0f);
+				curtainRenderer.SetAlpha(0f);
 			});
 
 			SaveGame();
@@ -861,20 +861,20 @@ namespace Symbolics
 			score += 50 * (int) Math.Floor(Math.Pow(1.2f, level + Math.Pow(difficulty, 2) + 3 * difficulty));
 			UpdateScore();
 
-			LoadNextlevel();
+			LoadNextLevel();
 
 			SaveGame();
 		}
 
-		private async void LoadNextlevel()
+		private async void LoadNextLevel()
 		{
 			level++;
 			isLocked = true;
 
-			if(tutorialCurtainObject == null)
+			if(curtainRenderer == null)
 				CreateCurtain();
 
-			tutorialCurtainObject.SetAlpha(0f);
+			curtainRenderer.SetAlpha(0f);
 
 			PlaceWellDone();
 			await Task.Delay(1000);
@@ -887,11 +887,11 @@ namespace Symbolics
 				{
 					counter += 5f;
 
-					tutorialCurtainObject.SetAlpha(counter / 1000f);
+					curtainRenderer.SetAlpha(counter / 1000f);
 					await Task.Delay(5);
 				}
 
-				tutorialCurtainObject.SetAlpha(1f);
+				curtainRenderer.SetAlpha(1f);
 			});
 
 			wellDoneObject.Destroy();
@@ -917,11 +917,11 @@ namespace Symbolics
 				{
 					counter += 5f;
 
-					tutorialCurtainObject.SetAlpha(1f - counter / 1000f);
+					curtainRenderer.SetAlpha(1f - counter / 1000f);
 					await Task.Delay(5);
 				}
 
-				tutorialCurtainObject.SetAlpha(0f);
+				curtainRenderer.SetAlpha(0f);
 			});
 
 			isLocked = false;
@@ -1087,7 +1087,7 @@ namespace Symbolics
 			firstTextObject.transform.MoveTo(dialogObject.transform.Position - new Vector2(0f, pieceSize * 0.5f));
 			firstText.SetDynamicSize(pieceSize * 3.2f);
 
-			var dTextScale = firstText.Scale;
+			var dialogTextScale = firstText.Scale;
 
 			PlaceSkipTutorialButton();
 
@@ -1097,7 +1097,7 @@ namespace Symbolics
 			secondText.SetCenterAlignment();
 			secondTextObject.transform.MoveTo(dialogObject.transform.Position);
 
-			secondText.SetScale(dTextScale);
+			secondText.SetScale(dialogTextScale);
 
 			var thirdTextObject = new GameObject(GameManager.CurrentScene);
 			var thirdText = new TextRenderer("SAME COLOR", boldTextColor, Fonts.MainFont);
@@ -1105,7 +1105,7 @@ namespace Symbolics
 			thirdText.SetCenterAlignment();
 			thirdTextObject.transform.MoveTo(dialogObject.transform.Position + new Vector2(0f, pieceSize * 0.57f));
 
-			thirdText.SetScale(dTextScale);
+			thirdText.SetScale(dialogTextScale);
 
 			tutorialDialogObjects = new List<GameObject>
 			{
@@ -1128,7 +1128,7 @@ namespace Symbolics
 			}
 
 			CreateCurtain();
-			tutorialCurtainObject.SetAlpha(1f);
+			curtainRenderer.SetAlpha(1f);
 
 			tutorialClickableTiles = new[] {new Point(0, 0), new Point(1, 1)};
 
@@ -1166,7 +1166,7 @@ namespace Symbolics
 			firstTextObject.transform.MoveTo(dialogObject.transform.Position - new Vector2(0f, pieceSize * 0.5f));
 			firstText.SetDynamicSize(pieceSize * 3.2f);
 
-			var dTextScale = firstText.Scale;
+			var dialogTextScale = firstText.Scale;
 
 			var secondTextObject = new GameObject(GameManager.CurrentScene);
 			var secondText = new TextRenderer("next to a tile with", textColor, Fonts.MainFont);
@@ -1174,7 +1174,7 @@ namespace Symbolics
 			secondText.SetCenterAlignment();
 			secondTextObject.transform.MoveTo(dialogObject.transform.Position);
 
-			secondText.SetScale(dTextScale);
+			secondText.SetScale(dialogTextScale);
 
 			var thirdTextObject = new GameObject(GameManager.CurrentScene);
 			var thirdText = new TextRenderer("SAME SYMBOL", boldTextColor, Fonts.MainFont);
@@ -1182,7 +1182,7 @@ namespace Symbolics
 			thirdText.SetCenterAlignment();
 			thirdTextObject.transform.MoveTo(dialogObject.transform.Position + new Vector2(0f, pieceSize * 0.57f));
 
-			thirdText.SetScale(dTextScale);
+			thirdText.SetScale(dialogTextScale);
 
 			tutorialDialogObjects = new List<GameObject>
 			{
@@ -1205,7 +1205,7 @@ namespace Symbolics
 			}
 
 			CreateCurtain();
-			tutorialCurtainObject.SetAlpha(1f);
+			curtainRenderer.SetAlpha(1f);
 
 			tutorialClickableTiles = new[] {new Point(0, 3)};
 
@@ -1244,7 +1244,7 @@ namespace Symbolics
 			firstTextObject.transform.MoveTo(dialogObject.transform.Position - new Vector2(0f, pieceSize * 0.25f));
 			firstText.SetDynamicSize(pieceSize * 3.2f);
 
-			var dTextScale = firstText.Scale;
+			var dialogTextScale = firstText.Scale;
 
 			firstText.SetText("complete");
 
@@ -1254,7 +1254,7 @@ namespace Symbolics
 			secondText.SetCenterAlignment();
 			secondTextObject.transform.MoveTo(dialogObject.transform.Position + new Vector2(0f, pieceSize * 0.25f));
 
-			secondText.SetScale(dTextScale);
+			secondText.SetScale(dialogTextScale);
 
 			tutorialDialogObjects = new List<GameObject>
 			{
@@ -1277,7 +1277,7 @@ namespace Symbolics
 			}
 
 			CreateCurtain();
-			tutorialCurtainObject.SetAlpha(1f);
+			curtainRenderer.SetAlpha(1f);
 
 			tutorialClickableTiles = new[] {new Point(3, 3)};
 
@@ -1316,7 +1316,7 @@ namespace Symbolics
 			firstTextObject.transform.MoveTo(dialogObject.transform.Position - new Vector2(0f, pieceSize * 0.5f));
 			firstText.SetDynamicSize(pieceSize * 3.2f);
 
-			var dTextScale = firstText.Scale;
+			var dialogTextScale = firstText.Scale;
 
 			firstText.SetText("destroy all tiles,");
 
@@ -1326,7 +1326,7 @@ namespace Symbolics
 			secondText.SetCenterAlignment();
 			secondTextObject.transform.MoveTo(dialogObject.transform.Position);
 
-			secondText.SetScale(dTextScale);
+			secondText.SetScale(dialogTextScale);
 
 			var thirdTextObject = new GameObject(GameManager.CurrentScene);
 			var thirdText = new TextRenderer("move on to next level", textColor, Fonts.MainFont);
@@ -1334,7 +1334,7 @@ namespace Symbolics
 			thirdText.SetCenterAlignment();
 			thirdTextObject.transform.MoveTo(dialogObject.transform.Position + new Vector2(0f, pieceSize * 0.5f));
 
-			thirdText.SetScale(dTextScale);
+			thirdText.SetScale(dialogTextScale);
 
 			tutorialDialogObjects = new List<GameObject>
 			{
@@ -1357,7 +1357,7 @@ namespace Symbolics
 			}
 
 			CreateCurtain();
-			tutorialCurtainObject.SetAlpha(1f);
+			curtainRenderer.SetAlpha(1f);
 
 			tutorialClickableTiles = new Point[0];
 
@@ -1409,7 +1409,7 @@ namespace Symbolics
 			firstTextObject.transform.MoveTo(dialogObject.transform.Position - new Vector2(0f, pieceSize * 0.75f));
 			firstText.SetDynamicSize(pieceSize * 3.2f);
 
-			var dTextScale = firstText.Scale;
+			var dialogTextScale = firstText.Scale;
 
 			firstText.SetText("you can throw the");
 
@@ -1419,7 +1419,7 @@ namespace Symbolics
 			secondText.SetCenterAlignment();
 			secondTextObject.transform.MoveTo(dialogObject.transform.Position - new Vector2(0f, pieceSize * 0.25f));
 
-			secondText.SetScale(dTextScale);
+			secondText.SetScale(dialogTextScale);
 
 			var thirdTextObject = new GameObject(GameManager.CurrentScene);
 			var thirdText = new TextRenderer("3 times until you have", textColor, Fonts.MainFont);
@@ -1427,7 +1427,7 @@ namespace Symbolics
 			thirdText.SetCenterAlignment();
 			thirdTextObject.transform.MoveTo(dialogObject.transform.Position + new Vector2(0f, pieceSize * 0.25f));
 
-			thirdText.SetScale(dTextScale);
+			thirdText.SetScale(dialogTextScale);
 
 			var fourthTextObject = new GameObject(GameManager.CurrentScene);
 			var fourthText = new TextRenderer("a tile to place", textColor, Fonts.MainFont);
@@ -1435,7 +1435,7 @@ namespace Symbolics
 			fourthText.SetCenterAlignment();
 			fourthTextObject.transform.MoveTo(dialogObject.transform.Position + new Vector2(0f, pieceSize * 0.75f));
 
-			fourthText.SetScale(dTextScale);
+			fourthText.SetScale(dialogTextScale);
 
 			tutorialDialogObjects = new List<GameObject>
 			{
@@ -1458,7 +1458,7 @@ namespace Symbolics
 			}
 
 			CreateCurtain();
-			tutorialCurtainObject.SetAlpha(1f);
+			curtainRenderer.SetAlpha(1f);
 
 			tutorialClickableTiles = new[] {new Point(1, 0), new Point(2, 0), new Point(3, 0),
 											new Point(0, 1), new Point(1, 1), new Point(2, 1), new Point(3, 1),
@@ -1509,7 +1509,7 @@ namespace Symbolics
 			firstTextObject.transform.MoveTo(dialogObject.transform.Position - new Vector2(0f, pieceSize * 0.5f));
 			firstText.SetDynamicSize(pieceSize * 3.2f);
 
-			var dTextScale = firstText.Scale;
+			var dialogTextScale = firstText.Scale;
 
 			firstText.SetText("you can place");
 
@@ -1519,7 +1519,7 @@ namespace Symbolics
 			secondText.SetCenterAlignment();
 			secondTextObject.transform.MoveTo(dialogObject.transform.Position);
 
-			secondText.SetScale(dTextScale);
+			secondText.SetScale(dialogTextScale);
 
 			var thirdTextObject = new GameObject(GameManager.CurrentScene);
 			var thirdText = new TextRenderer("on any empty tile", textColor, Fonts.MainFont);
@@ -1527,7 +1527,7 @@ namespace Symbolics
 			thirdText.SetCenterAlignment();
 			thirdTextObject.transform.MoveTo(dialogObject.transform.Position + new Vector2(0f, pieceSize * 0.5f));
 
-			thirdText.SetScale(dTextScale);
+			thirdText.SetScale(dialogTextScale);
 
 			tutorialDialogObjects = new List<GameObject>
 			{
@@ -1557,25 +1557,25 @@ namespace Symbolics
 
 			wellDoneText.AttachToParent(wellDoneObject);
 
-			var wellDoneRenderer = new GameObject(GameManager.CurrentScene);
-			wellDoneRenderer.AddComponent(new SpriteRenderer(Resources.Tick, 0.2f));
-			wellDoneRenderer.transform.MoveTo(dialogObject.transform.Position + new Vector2(pieceSize * 1.2f, 0f));
-			wellDoneRenderer.transform.SetScale(pieceSize * 1.2f);
+			var tickObject = new GameObject(GameManager.CurrentScene);
+			tickObject.AddComponent(new SpriteRenderer(Resources.Tick, 0.2f));
+			tickObject.transform.MoveTo(dialogObject.transform.Position + new Vector2(pieceSize * 1.2f, 0f));
+			tickObject.transform.SetScale(pieceSize * 1.2f);
 
-			wellDoneRenderer.AttachToParent(wellDoneObject);
+			tickObject.AttachToParent(wellDoneObject);
 		}
 
 		private void CreateCurtain()
 		{
 			var sprite = new SpriteRenderer(Resources.White, 0f);
-			tutorialCurtainObject = sprite;
+			curtainRenderer = sprite;
 
-			var continueObject = new GameObject(GameManager.CurrentScene);
-			continueObject.AddComponent(tutorialCurtainObject);
+			var curtainObject = new GameObject(GameManager.CurrentScene);
+			curtainObject.AddComponent(curtainRenderer);
 			sprite.SetAlpha(0f);
 
-			continueObject.transform.Position = new Vector2(Screen.Width * 0.5f, Screen.Height * 0.5f);
-			continueObject.transform.SetScale(new Vector2(Screen.Width, Screen.Height));
+			curtainObject.transform.Position = new Vector2(Screen.Width * 0.5f, Screen.Height * 0.5f);
+			curtainObject.transform.SetScale(new Vector2(Screen.Width, Screen.Height));
 		}
 
 		private void EndTutorial()

@@ -173,14 +173,14 @@ namespace Symbolics.Tests
         // the save as it is on disk
         public static SavedGame Saved(int difficulty)
         {
-            return PlayerPrefs.LoadSavedGames(difficulty);
+            return PlayerPrefs.LoadSavedGame(difficulty);
         }
 
         // the game as it stands, saved as the app saves it when it pauses
         public static SavedGame State(int difficulty)
         {
             GameManager.OnPause();
-            return PlayerPrefs.LoadSavedGames(difficulty);
+            return PlayerPrefs.LoadSavedGame(difficulty);
         }
     }
 }

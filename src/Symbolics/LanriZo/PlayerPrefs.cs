@@ -78,7 +78,7 @@ namespace LanriZo
             }
         }
 
-        public static SavedGame LoadSavedGames(int difficulty)
+        public static SavedGame LoadSavedGame(int difficulty)
         {
             try
             {
