@@ -98,7 +98,7 @@ namespace Symbolics
 			
 			var decorView = Window.DecorView;
 			var uiOptions = (int)decorView.SystemUiVisibility;
-			var newUiOptions = (int)uiOptions;
+			var newUiOptions = uiOptions;
 			
 			newUiOptions |= (int)SystemUiFlags.LowProfile;
 			newUiOptions |= (int)SystemUiFlags.Fullscreen;

@@ -328,8 +328,7 @@ namespace Symbolics
 			garbagePos = new Vector2(boardX + pieceSize * 7f * pieceOffset, boardY - pieceSize * 1.5f);
 			garbageObject = new GameObject(GameManager.CurrentScene);
 
-			var sprite = Resources.Garbage [0];
-			garbage = new SpriteRenderer(sprite, 0.3f);
+			garbage = new SpriteRenderer(Resources.Garbage[0], 0.3f);
 
 			garbageObject.AddComponent(garbage);
 			garbageObject.transform.MoveTo(garbagePos);
@@ -1363,8 +1362,7 @@ namespace Symbolics
 
 			var garbageObject = new GameObject(GameManager.CurrentScene);
 
-			var sprite = Resources.Garbage [0];
-			garbage = new SpriteRenderer(sprite, 0.7f);
+			garbage = new SpriteRenderer(Resources.Garbage[0], 0.7f);
 
 			garbageObject.AddComponent(garbage);
 			garbageObject.transform.MoveTo(garbagePos);
@@ -1373,8 +1371,7 @@ namespace Symbolics
 			currentPiecePos = new Vector2(boardX, boardY - pieceSize * 2 * pieceOffset);
 			nextPiecePos = new Vector2(boardX + pieceSize * 1 * pieceOffset, boardY - pieceSize * 2 * pieceOffset);
 
-			var garbageBackSprite = Resources.GlowTile;
-			garbageBackRenderer = new SpriteRenderer(garbageBackSprite, 0.9f);
+			garbageBackRenderer = new SpriteRenderer(Resources.GlowTile, 0.9f);
 			garbageObject.AddComponent(garbageBackRenderer);
 
 			nextTile = new Tile(GameManager.CurrentScene, 6, 8);
@@ -1467,8 +1464,7 @@ namespace Symbolics
 
 			var garbageObject = new GameObject(GameManager.CurrentScene);
 
-			var sprite = Resources.Garbage [0];
-			garbage = new SpriteRenderer(sprite, 0f);
+			garbage = new SpriteRenderer(Resources.Garbage[0], 0f);
 
 			garbageObject.AddComponent(garbage);
 			garbageObject.transform.MoveTo(garbagePos);
@@ -1567,12 +1563,11 @@ namespace Symbolics
 
 		private void CreateCurtain()
 		{
-			var sprite = new SpriteRenderer(Resources.White, 0f);
-			curtainRenderer = sprite;
+			curtainRenderer = new SpriteRenderer(Resources.White, 0f);
 
 			var curtainObject = new GameObject(GameManager.CurrentScene);
 			curtainObject.AddComponent(curtainRenderer);
-			sprite.SetAlpha(0f);
+			curtainRenderer.SetAlpha(0f);
 
 			curtainObject.transform.Position = new Vector2(Screen.Width * 0.5f, Screen.Height * 0.5f);
 			curtainObject.transform.SetScale(new Vector2(Screen.Width, Screen.Height));
