@@ -1004,15 +1004,15 @@ namespace Symbolics
 			game.columns = 4;
 			game.rows = 4;
 
-			game.boardX = (Screen.Width - game.pieceSize * (1 + (4 - 1) * pieceOffset)) * 0.5f + game.pieceSize * 0.5f;
-			game.boardY = (Screen.Height - game.pieceSize * (1 + (4 - 1) * pieceOffset)) * 0.5f + game.pieceSize * 0.5f;
+			game.boardX = (Screen.Width - game.pieceSize * (1 + (game.columns - 1) * pieceOffset)) * 0.5f + game.pieceSize * 0.5f;
+			game.boardY = (Screen.Height - game.pieceSize * (1 + (game.rows - 1) * pieceOffset)) * 0.5f + game.pieceSize * 0.5f;
 
 			game.currentPiecePos = new Vector2(game.boardX + game.pieceSize * 1 * pieceOffset, game.boardY - game.pieceSize * 2 * pieceOffset);
 			game.nextPiecePos = new Vector2(game.boardX + game.pieceSize * 2 * pieceOffset, game.boardY - game.pieceSize * 2 * pieceOffset);
 			game.garbagePos = new Vector2(game.boardX + game.pieceSize * 3 * pieceOffset, game.boardY - game.pieceSize * 2 * pieceOffset);
 
-			game.boardTiles = new Tile[4,4];
-			game.isFilled = new bool[4,4];
+			game.boardTiles = new Tile[game.columns, game.rows];
+			game.isFilled = new bool[game.columns, game.rows];
 
 			game.isTutorial = true;
 
@@ -1044,9 +1044,9 @@ namespace Symbolics
 
 			tutorialLevel = 0;
 
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < columns; i++)
 			{
-				for (int j = 0; j < 4; j++)
+				for (int j = 0; j < rows; j++)
 				{
 					PlaceTile(Tile.Empty(GameManager.CurrentScene), i, j, true);
 				}
@@ -1118,9 +1118,9 @@ namespace Symbolics
 
 			tutorialLevel = 1;
 
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < columns; i++)
 			{
-				for (int j = 0; j < 4; j++)
+				for (int j = 0; j < rows; j++)
 				{
 					PlaceTile(Tile.Empty(GameManager.CurrentScene), i, j, true);
 				}
@@ -1195,9 +1195,9 @@ namespace Symbolics
 
 			tutorialLevel = 2;
 
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < columns; i++)
 			{
-				for (int j = 0; j < 4; j++)
+				for (int j = 0; j < rows; j++)
 				{
 					PlaceTile(Tile.Empty(GameManager.CurrentScene), i, j, true);
 				}
@@ -1267,9 +1267,9 @@ namespace Symbolics
 
 			tutorialLevel = 3;
 
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < columns; i++)
 			{
-				for (int j = 0; j < 4; j++)
+				for (int j = 0; j < rows; j++)
 				{
 					PlaceTile(Tile.FilledEmpty(GameManager.CurrentScene), i, j, true);
 				}
@@ -1347,9 +1347,9 @@ namespace Symbolics
 
 			tutorialLevel = 4;
 
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < columns; i++)
 			{
-				for (int j = 0; j < 4; j++)
+				for (int j = 0; j < rows; j++)
 				{
 					PlaceTile(Tile.Empty(GameManager.CurrentScene), i, j, true);
 				}
@@ -1446,9 +1446,9 @@ namespace Symbolics
 
 			tutorialLevel = 5;
 
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < columns; i++)
 			{
-				for (int j = 0; j < 4; j++)
+				for (int j = 0; j < rows; j++)
 				{
 					PlaceTile(Tile.Empty(GameManager.CurrentScene), i, j, true);
 				}
